@@ -1,0 +1,16 @@
+/*
+ * Platform contract for creating, loading, showing, hiding and destroying a banner ad view.
+ */
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+	internal interface IGoogleMobileAdsBannerClient
+	{
+		void CreateBannerView( string adUnitId, AdSize adSize, AdPosition position );
+		void LoadAd( AdRequest request );
+		void ShowBannerView();
+		void HideBannerView();
+		void DestroyBannerView();
+	}
+}
