@@ -38,11 +38,11 @@ public class ButtonScript : MonoBehaviour
                 if (myLevel.Stars != -1)
                 {
                     if (myLevel.Stars > 0)
-                        star1.GetComponent<Button>().interactable = true;
+                        star1.GetComponent<UnityEngine.UI.Button>().interactable = true;
                     if (myLevel.Stars > 1)
-                        star2.GetComponent<Button>().interactable = true;
+                        star2.GetComponent<UnityEngine.UI.Button>().interactable = true;
                     if (myLevel.Stars > 2)
-                        star3.GetComponent<Button>().interactable = true;
+                        star3.GetComponent<UnityEngine.UI.Button>().interactable = true;
                 }
             }
         }

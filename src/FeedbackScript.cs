@@ -13,7 +13,7 @@ using System;
 public class FeedbackScript : MonoBehaviour {
 
 	public InputField feedbackText, emailText;
-	public Button submitButton;
+	public UnityEngine.UI.Button submitButton;
 	public static FeedbackScript feedbackScript;
 	
 	void Awake () {

@@ -245,7 +245,7 @@ public class Game : MonoBehaviour {
                     dressImageButtons[j].SetNativeSize();
                     string ii = (i) + ":" + itemIds[j];
 
-                    dressImageButtons[j].transform.parent.gameObject.GetComponent<Button>().onClick.AddListener(() => ApplyDress(ii));
+                    dressImageButtons[j].transform.parent.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ApplyDress(ii));
 
                 }
 
@@ -255,7 +255,7 @@ public class Game : MonoBehaviour {
                     specImageButtons[j].SetNativeSize();
                     string ii = (i) + ":" + itemIds[j];
 
-                    specImageButtons[j].transform.parent.gameObject.GetComponent<Button>().onClick.AddListener(() => ApplyDress(ii));
+                    specImageButtons[j].transform.parent.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ApplyDress(ii));
                 }
 
                 if (i == 2)
@@ -264,7 +264,7 @@ public class Game : MonoBehaviour {
                     shoeImageButtons[j].SetNativeSize();
                     string ii = (i) + ":" + itemIds[j];
 
-                    shoeImageButtons[j].transform.parent.gameObject.GetComponent<Button>().onClick.AddListener(() => ApplyDress(ii));
+                    shoeImageButtons[j].transform.parent.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ApplyDress(ii));
                 }
 
                 if (i == 3)
@@ -273,7 +273,7 @@ public class Game : MonoBehaviour {
                     bagImageButtons[j].SetNativeSize();
                     string ii = (i) + ":" + itemIds[j];
 
-                    bagImageButtons[j].transform.parent.gameObject.GetComponent<Button>().onClick.AddListener(() => ApplyDress(ii));
+                    bagImageButtons[j].transform.parent.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ApplyDress(ii));
                 }
 
                 if (i == 4)
@@ -282,7 +282,7 @@ public class Game : MonoBehaviour {
                     necklaceImageButtons[j].SetNativeSize();
                     string ii = (i) + ":" + itemIds[j];
 
-                    necklaceImageButtons[j].transform.parent.gameObject.GetComponent<Button>().onClick.AddListener(() => ApplyDress(ii));
+                    necklaceImageButtons[j].transform.parent.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ApplyDress(ii));
                 }
 
                 if (i == 5)
@@ -291,7 +291,7 @@ public class Game : MonoBehaviour {
                     earRingsImageButtons[j].SetNativeSize();
                     string ii = (i) + ":" + itemIds[j];
 
-                    earRingsImageButtons[j].transform.parent.gameObject.GetComponent<Button>().onClick.AddListener(() => ApplyDress(ii));
+                    earRingsImageButtons[j].transform.parent.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ApplyDress(ii));
                 }
 
                 if (i < 6)
@@ -375,7 +375,7 @@ public class Game : MonoBehaviour {
                     hairImageButtons[j].SetNativeSize();
                     string ii = (6) + ":" + itemIds[j];
 
-                    hairImageButtons[j].transform.parent.gameObject.GetComponent<Button>().onClick.AddListener(() => ApplyDress(ii));
+                    hairImageButtons[j].transform.parent.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ApplyDress(ii));
 
                 }
 

@@ -30,9 +30,9 @@ public class LevelSelectNew : MonoBehaviour
     public RectTransform pages;
 
 
-    public Button leftButton;
+    public UnityEngine.UI.Button leftButton;
 
-    public Button rightButton;
+    public UnityEngine.UI.Button rightButton;
 
     public GameObject notEnoughStarsToPlay;
 
@@ -44,8 +44,8 @@ public class LevelSelectNew : MonoBehaviour
 
     public GameObject vipPanel;
 
-    public Button rateUsButton;
-    public Button adFreeButton;
+    public UnityEngine.UI.Button rateUsButton;
+    public UnityEngine.UI.Button adFreeButton;
 
     public TextAsset levelDataEnglish;
     public TextAsset levelDataSpanish;

@@ -18,7 +18,7 @@ public class PosRandomiser : MonoBehaviour
 
         tempPoses = new int[]{0,1,2,3,4,5};
 
-        Button[] children = transform.GetComponentsInChildren<Button>();
+        UnityEngine.UI.Button[] children = transform.GetComponentsInChildren<UnityEngine.UI.Button>();
         for (int i = 0; i < children.Length; i++)
         {
             if (children[i].gameObject.name.Contains("pos"))

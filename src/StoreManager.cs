@@ -7,7 +7,16 @@ public class StoreManager
 
     public static void Init()
 {
-		
+		string[] ids = { GameConstants.ALL_LEVELS, GameConstants.REMOVE_ADS, GameConstants.HINT_PACK_10, GameConstants.HINT_PACK_40 };
+		IAP.requestProductData(ids, ids, products => {
+			foreach (IAPProduct p in products)
+			{
+				if (p.productId == GameConstants.ALL_LEVELS) GameConstants.costOfAllLevels = p.price;
+				else if (p.productId == GameConstants.REMOVE_ADS) GameConstants.costOfNoAds = p.price;
+				else if (p.productId == GameConstants.HINT_PACK_10) GameConstants.costOf10Hints = p.price;
+				else if (p.productId == GameConstants.HINT_PACK_40) GameConstants.costOf40Hints = p.price;
+			}
+		});
 	}
 
     public static void MakePurchase(string itemId, System.Action<bool> callback)

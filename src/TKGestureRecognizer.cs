@@ -42,6 +42,7 @@ public class TKGestureRecognizer
 	internal virtual void touchesBegan( List<int> touchIndices ){}
 	internal virtual void touchesMoved(){}
 	internal virtual void touchesEnded(){}
+	internal void touchesRemoved(){ _touches.Clear(); }
 
 
 	protected void setState( TKGestureRecognizerState newState )

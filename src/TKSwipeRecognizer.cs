@@ -36,6 +36,24 @@ public class TKSwipeRecognizer : TKGestureRecognizer
 	/// The direction of the swipe.
 	/// </summary>
 	public TKSwipeDirection swipeDirection { get; private set; }
+
+	public TKSwipeDirection completedSwipeDirection { get; private set; }
+
+	public event Action<TKSwipeRecognizer> gestureRecognizedEvent;
+
+	public TKSwipeRecognizer( TKSwipeDirection direction )
+	{
+		gestureRecognizedDirection = direction;
+		// The swipe is recognized once it has travelled far enough in an accepted direction.
+		stateChangedEvent += () => {
+			if( state == TKGestureRecognizerState.RecognizedAndStillRecognizing )
+			{
+				completedSwipeDirection = swipeDirection;
+				if( gestureRecognizedEvent != null )
+					gestureRecognizedEvent( this );
+			}
+		};
+	}
 	
 	internal override void touchesBegan( List<int> touchIndices )
 	{
