@@ -114,7 +114,6 @@ public static partial class Scenes
 		go.AddComponent<SoundManager>();
 	}
 
-	static void LevelSelection() { }
 	static void Game() { }
 	static void LevelEnd() { }
 	static void Tutorial() { }

@@ -40,6 +40,7 @@ public class Share
         @"I cannot get enough of it! You should totally try it out!" + '\n' + '\n' +
         GameConstants.BIT_LY;
             string subject = @"Time to make new BFFs!";
+            EtceteraAndroid.showEmailComposer(string.Empty, subject, message, false);
         }
         else
         {

@@ -42,6 +42,19 @@ public class Play
 
 	public string Screen() { return Session.Screen(); }
 
+	public static GameObject Find( string path ) { return Session.Find( path ); }
+	public static bool Active( string path ) { try { return Find( path ) != null; } catch( ArgumentException ) { return false; } }
+	public static bool Enabled( string path ) { return Find( path ).GetComponent<UnityEngine.UI.Button>().interactable; }
+	public static string Text( string path ) { return Find( path ).GetComponent<UnityEngine.UI.Text>().text; }
+
+	/// <summary>The level selection, reached from the start screen.</summary>
+	public static Play AtLevels( string server = null )
+	{
+		var p = AtStart( "en_US.UTF-8", server );
+		p.Do( "tap Play" );
+		return p;
+	}
+
 	/// <summary>Scene 0, then the start screen after its 3 s.</summary>
 	public static Play AtStart( string lang = "en_US.UTF-8", string server = null )
 	{
@@ -49,4 +62,22 @@ public class Play
 		p.Do( "wait 3.1" );
 		return p;
 	}
+}
+
+/// <summary>The server stand-in on a loopback port, printing into log.</summary>
+public sealed class TestServer : IDisposable
+{
+	static int nextPort = 18080;
+	public readonly StringWriter log = new StringWriter();
+	public readonly string address;
+	readonly System.Net.HttpListener listener;
+
+	public TestServer()
+	{
+		int port = nextPort++;
+		address = "127.0.0.1:" + port;
+		listener = Server.Start( port, log );
+	}
+
+	public void Dispose() { listener.Stop(); }
 }

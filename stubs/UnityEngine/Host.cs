@@ -93,12 +93,7 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.time = frame * timeStep;
-			foreach( Behaviour b in Behaviours() )
-				if( !b.started && b.awoken && b.enabled && b.gameObject.activeInHierarchy )
-				{
-					b.started = true;
-					Call( b, "Start" );
-				}
+			StartPending();
 			foreach( Behaviour b in Behaviours() )
 				if( b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed )
 					Call( b, "Update" );
@@ -132,6 +127,18 @@ namespace UnityEngine
 			foreach( Behaviour b in Behaviours() )
 				if( b.gameObject.activeInHierarchy )
 					Call( b, "OnLevelWasLoaded", level );
+			StartPending();
+		}
+
+		/// <summary>Start runs before a behaviour's first Update, and before a new scene is first shown.</summary>
+		static void StartPending()
+		{
+			foreach( Behaviour b in Behaviours() )
+				if( !b.started && b.awoken && b.enabled && b.gameObject.activeInHierarchy )
+				{
+					b.started = true;
+					Call( b, "Start" );
+				}
 		}
 
 		static IEnumerable<Behaviour> Behaviours()
