@@ -114,8 +114,6 @@ public static partial class Scenes
 		go.AddComponent<SoundManager>();
 	}
 
-	static void Game() { }
 	static void LevelEnd() { }
-	static void Tutorial() { }
 	static void Gallery() { }
 }

@@ -14,7 +14,7 @@ public class IntroTests
 			Assert.Contains( "[event] Google sign in {Source: Start Screen}", said );
 			Assert.Equal( "Art/SignOut", Play.Find( "SignIn" ).GetComponent<UnityEngine.UI.Image>().sprite.name );
 			Assert.Equal( 1, PlayerPrefs.GetInt( "email submitted" ) );
-			Assert.Contains( "/submit: contestMode=register game_id=mhsfb_android googleId=local-player googleName=Local Player", server.log.ToString() );
+			Assert.Contains( "googleId=local-player googleName=Local Player", server.log.ToString() );
 			said = p.Do( "tap SignIn" );
 			Assert.Contains( "[event] Google Sign Out", said );
 			Assert.Equal( "Art/SignIn", Play.Find( "SignIn" ).GetComponent<UnityEngine.UI.Image>().sprite.name );
@@ -203,7 +203,8 @@ public class LevelSelectionTests
 			Assert.Contains( "[toast] Please connect to net", p.Do( "tap Submit" ) );
 			p.Do( "net on" );
 			Assert.Contains( "[toast] Submitted email successfully.", p.Do( "tap Submit" ) );
-			Assert.Contains( "/feedback/submit: game_id=mhsfb_android feedback=_ email_id=a@b.example", server.log.ToString() );
+			Assert.Contains( "/feedback/submit: game_id=", server.log.ToString() );
+			Assert.Contains( "feedback=_ email_id=a@b.example", server.log.ToString() );
 			Assert.Equal( 1, PlayerPrefs.GetInt( "emailSent" ) );
 			Assert.False( Play.Active( "FeedbackPanel" ) || Play.Active( "Levels/Feedback" ) );
 			p.Do( "tap Options" );

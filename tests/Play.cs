@@ -47,6 +47,24 @@ public class Play
 	public static bool Enabled( string path ) { return Find( path ).GetComponent<UnityEngine.UI.Button>().interactable; }
 	public static string Text( string path ) { return Find( path ).GetComponent<UnityEngine.UI.Text>().text; }
 
+	/// <summary>A level of the game, started from the level selection; play leaves its description.</summary>
+	public static Play AtGame( int level = 2, bool play = true, Action before = null )
+	{
+		var p = AtLevels();
+		LevelData.levels[level].Unlocked = true;
+		if( before != null )
+			before();
+		p.Do( "tap Level" + ( level + 1 ) );
+		if( level == 0 )
+			p.Do( "tap Skip" );
+		if( play )
+			p.Do( "tap Play" );
+		return p;
+	}
+
+	public static string Sprite( string path ) { SpriteRenderer r = Find( path ).GetComponent<SpriteRenderer>(); return r.sprite ? r.sprite.name : null; }
+	public static string Image( string path ) { return Find( path ).GetComponent<UnityEngine.UI.Image>().sprite.name; }
+
 	/// <summary>The level selection, reached from the start screen.</summary>
 	public static Play AtLevels( string server = null )
 	{
