@@ -43,7 +43,7 @@ public static partial class Scenes
 		Transform acc = Obj( "Accessories", girl ).transform;
 		foreach( string part in new[] { "Hand", "Head", "Sunglasses", "Hand1" } )
 			Sprite( part, acc );
-		Transform cloths = Obj( "cloths", girl ).transform;
+		Transform cloths = Obj( "Clothes", girl ).transform;
 		dress = new Transform[9];
 		string[] names = { "Dress", "Accessory", "Shoes", "Bag", "Necklace", "Earrings", "Hair", "Eyes", "Lips" };
 		for( int i = 0; i < 9; i++ )
@@ -182,7 +182,7 @@ public static partial class Scenes
 				Tap( "TabButton" + t, pages.pages[p].transform, () => pages.ChangeTab( tab ) );
 				for( int c = 0; c < 7; c++ )
 					if( onPage[c] == p && onTab[c] == t )
-						thumbs[c] = ItemButtons( categories[c], tabObj );
+						thumbs[c] = ItemButtons( categories[c], tabObj, c == 0 ? game.CheckDressApplied : c == 6 ? game.CheckHairApplied : (System.Action<int>)null );
 			}
 		}
 		foreach( string part in new[] { "Eyes", "Lips" } )
@@ -204,14 +204,16 @@ public static partial class Scenes
 		game.hairImageButtons = thumbs[6];
 	}
 
-	static RawImage[] ItemButtons( string category, Transform tab )
+	/// <summary>Six item buttons; the dresses' and hair's also tell the game which of them was tried.</summary>
+	static RawImage[] ItemButtons( string category, Transform tab, System.Action<int> applied )
 	{
 		Transform group = Obj( category, tab ).transform;
 		group.gameObject.AddComponent<PosRandomiser>();
 		var thumbs = new RawImage[6];
 		for( int i = 0; i < 6; i++ )
 		{
-			var b = Tap( "pos" + ( i + 1 ), group, null );
+			int index = i;
+			var b = Tap( "pos" + ( i + 1 ), group, applied == null ? null : () => applied( index ) );
 			b.transform.localPosition = new Vector3( i % 3, -( i / 3 ), 0 );
 			thumbs[i] = Add<RawImage>( "Thumb", b.transform );
 		}

@@ -114,6 +114,4 @@ public static partial class Scenes
 		go.AddComponent<SoundManager>();
 	}
 
-	static void LevelEnd() { }
-	static void Gallery() { }
 }

@@ -393,8 +393,8 @@ public class LevelEnd : MonoBehaviour
 		BinaryWriter  bw = new BinaryWriter (sw.BaseStream);
 		
 		bw.Write (tex.EncodeToPNG ());		
-		bw.Close ();
 		sw.Close ();
+		bw.Close ();
 	}
 	void UploadPNG()
 	{

@@ -37,7 +37,7 @@ public class GameTests
 		Assert.Equal( "5", Play.Text( "HintNum" ) );
 		Assert.Equal( "Items/dresses/t2", Play.Find( "Dresses/pos1/Thumb" ).GetComponent<UnityEngine.UI.RawImage>().texture.name );
 		Assert.Equal( 6, Play.Find( "Dresses" ).transform.childCount );
-		Assert.Equal( "Items/hair/4", Play.Sprite( "cloths/Hair" ) );
+		Assert.Equal( "Items/hair/4", Play.Sprite( "Clothes/Hair" ) );
 		Assert.Null( Play.Sprite( "HairBack" ) );
 		Assert.Equal( 35f, Play.Find( "Mark1" ).GetComponent<UnityEngine.UI.Slider>().value );
 		Assert.Equal( 65f, Play.Find( "Mark2" ).GetComponent<UnityEngine.UI.Slider>().value );
@@ -62,14 +62,14 @@ public class GameTests
 	{
 		var p = Play.AtGame( 0 );
 		p.Do( "tap Dresses/pos2" );
-		Assert.Equal( "Items/dresses/2", Play.Sprite( "cloths/Dress" ) );
+		Assert.Equal( "Items/dresses/2", Play.Sprite( "Clothes/Dress" ) );
 		Assert.False( Play.Active( "Inner1" ) );
 		Assert.Equal( 35, Play.Find( "Game" ).GetComponent<Game>().score );
 		Assert.Equal( "Art/StarOn", Play.Image( "ProgressBar/Star1" ) );
 		Assert.Equal( "Items/hair/1b", Play.Sprite( "HairBack" ) );
 		p.Do( "tap TabButton2", "tap Hair/pos2" );
 		Assert.Null( Play.Sprite( "HairBack" ) );
-		Assert.Equal( "Items/hair/2", Play.Sprite( "cloths/Hair" ) );
+		Assert.Equal( "Items/hair/2", Play.Sprite( "Clothes/Hair" ) );
 		p.Do( "tap PageButton2", "tap Accessories/pos1" );
 		foreach( var part in new[] { "Hand", "Head", "Sunglasses", "Hand1" } )
 			Assert.StartsWith( "Items/accessories/1", Play.Sprite( "Accessories/" + part ) );

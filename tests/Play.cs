@@ -62,6 +62,15 @@ public class Play
 		return p;
 	}
 
+	/// <summary>The level end after the given taps in a level's game.</summary>
+	public static Play AtEnd( int level, params string[] taps )
+	{
+		var p = AtGame( level );
+		p.Do( taps.Select( t => "tap " + t ).ToArray() );
+		p.Do( "tap Done" );
+		return p;
+	}
+
 	public static string Sprite( string path ) { SpriteRenderer r = Find( path ).GetComponent<SpriteRenderer>(); return r.sprite ? r.sprite.name : null; }
 	public static string Image( string path ) { return Find( path ).GetComponent<UnityEngine.UI.Image>().sprite.name; }
 
