@@ -26,6 +26,9 @@ public class Admob : MonoBehaviour
 		#else
 		string adUnitId = "unexpected_platform";
 		#endif
+
+		bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
+		bannerView.LoadAd(new AdRequest.Builder().Build());
 	}
 
 	public void destroyBanner()

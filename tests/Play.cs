@@ -23,7 +23,7 @@ public class Play
 		.SelectMany( t => t.GetFields( BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic ) )
 		.Where( f => !f.IsLiteral && !f.IsInitOnly ).ToDictionary( f => f, f => f.GetValue( null ) );
 
-	public Play( string lang = "en_US.UTF-8", string server = null, int seed = 1 )
+	public Play( string lang = "en_US.UTF-8", string server = null, int seed = 1, Action before = null )
 	{
 		Environment.SetEnvironmentVariable( "GAME_DATA_PATH", dataPath );
 		Environment.SetEnvironmentVariable( "LANG", lang );
@@ -32,6 +32,8 @@ public class Play
 		foreach( var f in initial )
 			f.Key.SetValue( null, f.Value is Array a ? a.Clone() : f.Value is System.Collections.ICollection ? Activator.CreateInstance( f.Value.GetType(), f.Value ) : f.Value );
 		UnityEngine.Random.seed = seed;
+		if( before != null )
+			before();
 		session = new Session();
 	}
 
