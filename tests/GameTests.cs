@@ -73,7 +73,7 @@ public class GameTests
 		p.Do( "tap PageButton2", "tap Accessories/pos1" );
 		foreach( var part in new[] { "Hand", "Head", "Sunglasses", "Hand1" } )
 			Assert.StartsWith( "Items/accessories/1", Play.Sprite( "Accessories/" + part ) );
-		Assert.Equal( "Items/accessories/1d", Play.Sprite( "Accessories/Hand1" ) );
+		Assert.Equal( "Items/accessories/1hand1", Play.Sprite( "Accessories/Hand1" ) );
 		Assert.Equal( 65, Play.Find( "Game" ).GetComponent<Game>().score );
 		Assert.Equal( "Art/GuideHappy", Play.Image( "PlayScreen/Guide" ) );
 		p.Do( "tap TabButton2", "tap Shoes/pos1", "tap PageButton3", "tap Bags/pos1", "tap TabButton2", "tap Necklaces/pos1", "tap Earrings/pos1", "tap PageButton1", "tap Dresses/pos1" );

@@ -132,6 +132,7 @@ public class LevelSelectionTests
 		Assert.Contains( "[browser] " + GameConstants.RATE_US, p.Do( "tap RateUsAgain" ) );
 		Assert.Equal( 8, SaveData.HintCount );
 		Assert.Contains( "[achievements]", p.Do( "tap Achievements" ) );
+		Assert.Contains( "[event] Google sign in {Source: Options Screen}", p.Do( "tap OptionsPanel/SignIn" ) );
 		Assert.Contains( "[browser] " + GameConstants.MORE_GAMES, p.Do( "tap MoreGames" ) );
 		Assert.Contains( "[browser] http://crosspromo.example/also-play", p.Do( "tap AlsoPlay" ) );
 		p.Do( "tap OptionsPanel/Back" );
