@@ -81,8 +81,8 @@ public static partial class Scenes
 		audio.soundOff = Art( "SoundOff" );
 		sound.onClick.AddListener( audio.FlipSound );
 		game.hintButton = HintButton( play, game.gameObject );
-		game.hintButtons = new[] { game.hintButton, Label( "HintNum", play ).gameObject };
-		game.hintNumText = game.hintButtons[1].GetComponent<Text>();
+		game.hintButtons = new[] { game.hintButton, Obj( "HintNum", play ) };
+		game.hintNumText = Label( "Count", game.hintButtons[1].transform );
 
 		game.dressingPanel = Obj( "Wardrobe", ui );
 		game.makeUpPanel = Obj( "MakeUp", ui, false );
@@ -114,7 +114,7 @@ public static partial class Scenes
 		Tap( "Buy40Hints", store, game.Buy40Hints );
 		var custom = store.gameObject.AddComponent<StoreCustomization>();
 		custom.adsFreeButton = Tap( "BuyNoAds", store, game.BuyNoAds ).gameObject;
-		custom.useHintButton = game.hintButton;
+		custom.useHintButton = game.hintButtons[1];
 		var rate = Obj( "RateForHint", store ).AddComponent<RateForHintBtn>();
 		rate.target = game.gameObject;
 		SpriteButton( "RateUs", rate.transform, rate.gameObject, "RateUs", false );

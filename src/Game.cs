@@ -408,7 +408,7 @@ public class Game : MonoBehaviour {
         }
         else if (score < LevelData.levels[levelNum].star1Score)
         {
-            guidChar.sprite = characterExpressions[1];
+            guidChar.sprite = characterExpressions[0];
         }
 
 		AdManager.HideBanner ();
@@ -1192,7 +1192,7 @@ public class Game : MonoBehaviour {
         }
         else if (score < LevelData.levels[levelNum].star1Score)
         {
-            guidChar.sprite = characterExpressions[1];
+            guidChar.sprite = characterExpressions[0];
         }
 
     }

@@ -70,7 +70,7 @@ public class StoreManager
         }
         else if (id == GameConstants.HINT_PACK_40)
         {
-            FlurryHelper.LogEvent("Buy 10 Hints");
+            FlurryHelper.LogEvent("Buy 40 Hints");
             SaveData.HintCount += 40;
             GameServicesHelper.UnlockAchievement(GameConstants.Inspiration_Seeker);
         }

@@ -34,7 +34,7 @@ public class GameTests
 		Assert.Equal( Play.Find( "Body2" ).transform.position, Play.Find( "Girl" ).transform.position );
 		Assert.Equal( "Day 2 at school.\nDress up!", Play.Text( "DescriptionPanel/Text" ) );
 		Assert.Equal( "Pick what best fits the day and \nplace ", Play.Find( "UI" ).transform.Find( "HintsPanel/Hint" ).GetComponent<UnityEngine.UI.Text>().text );
-		Assert.Equal( "5", Play.Text( "HintNum" ) );
+		Assert.Equal( "5", Play.Text( "HintNum/Count" ) );
 		Assert.Equal( "Items/dresses/t2", Play.Find( "Dresses/pos1/Thumb" ).GetComponent<UnityEngine.UI.RawImage>().texture.name );
 		Assert.Equal( 6, Play.Find( "Dresses" ).transform.childCount );
 		Assert.Equal( "Items/hair/4", Play.Sprite( "Clothes/Hair" ) );
@@ -61,6 +61,7 @@ public class GameTests
 	public void G3_DressingUpScoresByRankAndMovesTheBarAndTheGuide()
 	{
 		var p = Play.AtGame( 0 );
+		Assert.Equal( "Art/GuideSad", Play.Image( "PlayScreen/Guide" ) );
 		p.Do( "tap Dresses/pos2" );
 		Assert.Equal( "Items/dresses/2", Play.Sprite( "Clothes/Dress" ) );
 		Assert.False( Play.Active( "Inner1" ) );
@@ -109,7 +110,7 @@ public class GameTests
 		Assert.Contains( "[achievement] unlocked " + GameConstants.Idea_Searcher, said );
 		Assert.Equal( 4, SaveData.HintCount );
 		Assert.True( Play.Active( "HintsPanel" ) && !Play.Active( "PlayScreen/Hint" ) );
-		Assert.Equal( "4", Play.Text( "HintNum" ) );
+		Assert.Equal( "4", Play.Text( "HintNum/Count" ) );
 		p.Do( "tap HintsPanel/Close" );
 		Assert.False( Play.Active( "HintsPanel" ) );
 		Assert.Contains( "[event] View Used Hint {Level: 1}", p.Do( "send Game ShowHints" ) );
@@ -155,7 +156,7 @@ public class GameTests
 		IAP.paidForTests = true;
 		p.Do( "tap OpenStore", "tap Buy40Hints", "wait 0.2" );
 		Assert.Equal( 40, SaveData.HintCount );
-		Assert.Equal( "40", Play.Text( "HintNum" ) );
+		Assert.Equal( "40", Play.Text( "HintNum/Count" ) );
 		Assert.True( Play.Active( "PlayScreen/Hint" ) );
 		Assert.False( Play.Active( "StorePanel" ) || Play.Active( "Overlay" ) );
 	}

@@ -183,7 +183,9 @@ public class LevelSelectionTests
 		var p = Play.AtLevels();
 		GameServicesHelper.authenticate();
 		IAP.paidForTests = true;
-		p.Do( "tap Store", "tap Buy40Hints", "wait 0.1" );
+		string said = p.Do( "tap Store", "tap Buy40Hints", "wait 0.1" );
+		Assert.Contains( "[event] Buy 40 Hints", said );
+		Assert.Contains( "[achievement] unlocked " + GameConstants.Inspiration_Seeker, said );
 		Assert.Equal( 45, SaveData.HintCount );
 		Assert.True( GameConstants.isAdFree );
 		Assert.False( Play.Active( "BuyNoAds" ) || Play.Active( "Overlay" ) );

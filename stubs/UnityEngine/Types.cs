@@ -170,6 +170,7 @@ namespace UnityEngine
 			foreach( GameObject go in Host.objects.ToArray() )
 				if( go.activeInHierarchy )
 					go.SendMessage( "OnApplicationQuit", SendMessageOptions.DontRequireReceiver );
+			PlayerPrefs.Save();
 			Host.quit = true;
 		}
 	}
