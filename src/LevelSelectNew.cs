@@ -394,6 +394,7 @@ public class LevelSelectNew : MonoBehaviour
                 flurryEventParams.Add("Source", "Options Menu");
 
                 FlurryHelper.LogEvent("Rate Us", "Source", "Options Menu");
+                GameConstants.gameRated = true;
                 PlayerPrefs.SetInt("rated", 1);
                 PlayerPrefs.Save();
 

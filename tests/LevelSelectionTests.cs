@@ -137,6 +137,8 @@ public class LevelSelectionTests
 		Assert.Contains( "[browser] http://crosspromo.example/also-play", p.Do( "tap AlsoPlay" ) );
 		p.Do( "tap OptionsPanel/Back" );
 		Assert.True( Play.Active( "Levels" ) && !Play.Active( "OptionsPanel" ) );
+		p.Do( "tap Store" );
+		Assert.True( Play.Active( "Rated" ) && !Play.Active( "RateForHints" ) );
 	}
 
 	[Fact]
