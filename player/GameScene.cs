@@ -174,7 +174,7 @@ public static partial class Scenes
 		{
 			int page = p;
 			pages.pages[p] = Obj( "Page" + ( p + 1 ), ( p < 3 ? game.dressingPanel : game.makeUpPanel ).transform );
-			pages.btns[p] = Tap( "PageButton" + ( p + 1 ), game.dressingPanel.transform, () => pages.ChangePage( page.ToString() ) ).gameObject;
+			pages.btns[p] = Tap( "PageButton" + ( p + 1 ), pages.pages[p].transform.parent, () => pages.ChangePage( page.ToString() ) ).gameObject;
 			for( int t = 1; t <= 2; t++ )
 			{
 				string tab = t.ToString();

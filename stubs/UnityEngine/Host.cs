@@ -352,7 +352,9 @@ namespace UnityEngine
 		{
 			foreach( Coroutine co in coroutines.ToArray() )
 			{
-				if( !coroutines.Contains( co ) || !co.owner || ( co.waitFor is WaitForEndOfFrame ) != endOfFrame )
+				if( !co.owner )
+					coroutines.Remove( co );
+				if( !coroutines.Contains( co ) || ( co.waitFor is WaitForEndOfFrame ) != endOfFrame )
 					continue;
 				if( co.waitFor is WaitForSeconds w ? w.until <= Time.time : endOfFrame || co.frame < frame )
 					Advance( co );
