@@ -24,6 +24,10 @@ public static partial class Scenes
 		Tap( "Skip", tutorial.transform, tutorial.Skip );
 	}
 
+	/// <summary>Where the eyes and lips sit on each pose, in the game and at the level end.</summary>
+	static readonly Vector2[] eyePoses = new[] { new Vector2( -1, 3 ), new Vector2( 0, 3 ), new Vector2( 1, 3 ) };
+	static readonly Vector2[] lipsPoses = new[] { new Vector2( -1, 2.8f ), new Vector2( 0, 2.8f ), new Vector2( 1, 2.8f ) };
+
 	static readonly string[] categories = { "Dresses", "Accessories", "Shoes", "Bags", "Necklaces", "Earrings", "Hair" };
 
 	/// <summary>The girl: a body and inner clothes per pose, her accessories, back hair and nine dress sprites.</summary>
@@ -59,8 +63,8 @@ public static partial class Scenes
 		Add<Camera>( "GirlCamera", cameras.transform );
 		Add<Camera>( "UICamera", cameras.transform );
 		game.girl = Girl( out game.body, out game.innerCloths, out game.dressSpriteObjs );
-		game.eyePoses = new[] { new Vector2( -1, 3 ), new Vector2( 0, 3 ), new Vector2( 1, 3 ) };
-		game.lipsPoses = new[] { new Vector2( -1, 2.8f ), new Vector2( 0, 2.8f ), new Vector2( 1, 2.8f ) };
+		game.eyePoses = eyePoses;
+		game.lipsPoses = lipsPoses;
 		game.bgmClips = new[] { Clip( "GameMusic1" ), Clip( "GameMusic2" ) };
 		Transform ui = Obj( "UI" ).transform;
 

@@ -12,8 +12,8 @@ public static partial class Scenes
 		var end = Obj( "LevelEnd" ).AddComponent<global::LevelEnd>();
 		Sprite( "BG", null );
 		end.girl = Girl( out end.body, out end.innerCloths, out end.dressSpriteObjs );
-		end.eyePoses = new[] { new Vector2( -1, 3 ), new Vector2( 0, 3 ), new Vector2( 1, 3 ) };
-		end.lipsPoses = new[] { new Vector2( -1, 2.8f ), new Vector2( 0, 2.8f ), new Vector2( 1, 2.8f ) };
+		end.eyePoses = eyePoses;
+		end.lipsPoses = lipsPoses;
 		end.winAudio = Clip( "Win" );
 		end.loseAudio = Clip( "Lose" );
 		end.cameraSFX = Clip( "Camera" );

@@ -46,7 +46,6 @@ namespace UnityEngine
 		public static GameObject[] Roots() { return objects.Where( o => o.transform.parent == null && o.activeSelf ).ToArray(); }
 
 		public static void AddScene( string name, Action build ) { scenes.Add( new KeyValuePair<string, Action>( name, build ) ); }
-		internal static string SceneName( int index ) { return index >= 0 && index < scenes.Count ? scenes[index].Key : null; }
 		internal static int SceneIndex( string name ) { return scenes.FindIndex( s => s.Key == name ); }
 
 		/// <summary>Forgets every object, scene, pref and input: a new run of the game.</summary>
@@ -149,11 +148,8 @@ namespace UnityEngine
 		static void Wake( Transform root )
 		{
 			foreach( Transform t in root.Walk( false ).ToArray() )
-			{
-				t.gameObject.awoken = true;
 				foreach( Behaviour b in t.gameObject.components.OfType<Behaviour>().ToArray() )
 					Wake( b );
-			}
 		}
 
 		static void Wake( Behaviour b )

@@ -48,7 +48,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool active = true, kept, awoken;
+		internal bool active = true, kept;
 		public Transform transform { get; internal set; }
 
 		public GameObject() : this( "New Game Object" ) { }
