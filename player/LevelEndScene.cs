@@ -53,18 +53,11 @@ public static partial class Scenes
 		Tap( "Replay", stars40, end.ReplayOnNotEnoughStars );
 		Tap( "Close", stars40, end.HideNotEnoughStarsPanel );
 
-		end.yoyo = Promo( "yoyo", false );
-		var head = Promo( "Promo", true );
-		head.AddComponent<Inter_YoyoHeadImage>().yoyoObject = head;
-	}
-
-	static GameObject Promo( string name, bool active )
-	{
-		var promo = Sprite( name, null, null, active ).gameObject;
-		promo.AddComponent<Inters_Yoyo>();
-		promo.AddComponent<global::Button>().target = promo;
-		promo.GetComponent<global::Button>().message = "PromoClicked";
-		return promo;
+		end.yoyo = Sprite( "Promo", null, null, false ).gameObject;
+		end.yoyo.AddComponent<Inters_Yoyo>();
+		end.yoyo.AddComponent<global::Button>().target = end.yoyo;
+		end.yoyo.GetComponent<global::Button>().message = "PromoClicked";
+		end.yoyo.AddComponent<Inter_YoyoHeadImage>().yoyoObject = end.yoyo;
 	}
 
 	static GameObject MiniScreen( string name, Transform parent, global::LevelEnd end )

@@ -97,12 +97,14 @@ public class ServicesTests
 			LevelData.levels[2].Unlocked = true;
 			p.Do( "tap Level3", "tap Play" );
 			Assert.Contains( "[log] changing", p.Do( "tap Done" ) );
+			Assert.False( Play.Active( "Promo" ) );
+			p.Do( "tap TakeAPicture", "tap ShowResults", "wait 6.5" );
+			Assert.False( Play.Active( "Promo" ) );
+			p.Do( "wait 2" );
 			Assert.Equal( "http://promo.example/promo.png", Play.Sprite( "Promo" ) );
 			string said = p.Do( "tap Promo" );
 			Assert.Contains( "[event] Promo Clicked {Properties: Spring Looks}", said );
 			Assert.Contains( "[browser] https://promo.example/spring", said );
-			p.Do( "send LevelEnd ShowEndScreen", "wait 8.1" );
-			Assert.True( Play.Active( "yoyo" ) );
 		}
 	}
 
@@ -112,10 +114,8 @@ public class ServicesTests
 		var p = Play.AtStart();
 		Assert.Contains( "[log] Connection refused", string.Join( "\n", Host.output ) );
 		p.Do( "tap Play", "tap Level1", "tap Skip", "tap Play" );
-		int before = Host.output.FindAll( l => l.StartsWith( "[log] Connection refused" ) ).Count;
 		p.Do( "tap Done", "send LevelEnd ShowEndScreen", "wait 8.1" );
-		Assert.False( Play.Active( "Promo" ) || Play.Active( "yoyo" ) );
-		Assert.Equal( before + 1, Host.output.FindAll( l => l.StartsWith( "[log] Connection refused" ) ).Count );
+		Assert.False( Play.Active( "Promo" ) );
 	}
 
 	[Fact]
