@@ -111,9 +111,7 @@ public static partial class Scenes
 
 		game.storePanel = Obj( "StorePanel", ui, false );
 		Transform store = game.storePanel.transform;
-		string[] prices = { "AllLevels", "NoAds", "Hints10", "Hints40" };
-		for( int i = 1; i < 4; i++ )
-			Label( prices[i] + "Price", store ).gameObject.AddComponent<MyCurrencyValue>().myValue = (MyCurrencyValue.allPurchase)i;
+		Prices( store, 1 );
 		Tap( "Buy10Hints", store, game.Buy10Hints );
 		Tap( "Buy40Hints", store, game.Buy40Hints );
 		var custom = store.gameObject.AddComponent<StoreCustomization>();

@@ -81,9 +81,7 @@ public static partial class Scenes
 		level.storePanel = Obj( "StorePanel", root, false );
 		Transform store = level.storePanel.transform;
 		var custom = store.gameObject.AddComponent<StoreCustomization>();
-		string[] prices = { "AllLevels", "NoAds", "Hints10", "Hints40" };
-		for( int i = 0; i < 4; i++ )
-			Label( prices[i] + "Price", store ).gameObject.AddComponent<MyCurrencyValue>().myValue = (MyCurrencyValue.allPurchase)i;
+		Prices( store, 0 );
 		Tap( "Buy10Hints", store, selection.Buy10Hints );
 		Tap( "Buy40Hints", store, selection.Buy40Hints );
 		Tap( "BuyAllLevels", store, selection.BuyAllLevels );

@@ -54,6 +54,14 @@ public static partial class Scenes
 		return b;
 	}
 
+	/// <summary>A store's price labels, from the given product on, each filled in by MyCurrencyValue.</summary>
+	static void Prices( Transform store, int first )
+	{
+		string[] prices = { "AllLevels", "NoAds", "Hints10", "Hints40" };
+		for( int i = first; i < 4; i++ )
+			Label( prices[i] + "Price", store ).gameObject.AddComponent<MyCurrencyValue>().myValue = (MyCurrencyValue.allPurchase)i;
+	}
+
 	static SpriteRenderer Sprite( string name, Transform parent, string art = null, bool active = true )
 	{
 		var r = Add<SpriteRenderer>( name, parent, active );

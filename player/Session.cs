@@ -51,7 +51,7 @@ public class Session
 	/// <summary>An active object by name, or by the end of its path "a/b".</summary>
 	public static GameObject Find( string path )
 	{
-		GameObject found = Roots().SelectMany( r => r.GetComponentsInChildren<Transform>() )
+		GameObject found = Host.Roots().SelectMany( r => r.GetComponentsInChildren<Transform>() )
 			.Select( t => t.gameObject ).FirstOrDefault( g => ( "/" + PathOf( g.transform ) ).EndsWith( "/" + path ) );
 		if( found == null )
 			throw new ArgumentException( "nothing active is called " + path );
@@ -59,8 +59,6 @@ public class Session
 	}
 
 	static string PathOf( Transform t ) { return t.parent == null ? t.name : PathOf( t.parent ) + "/" + t.name; }
-
-	static GameObject[] Roots() { return Host.Roots(); }
 
 	static void Tap( GameObject go )
 	{
@@ -93,7 +91,7 @@ public class Session
 	public static string Screen()
 	{
 		var s = new StringBuilder( "== " + Application.loadedLevelName + " ==\n" );
-		foreach( GameObject root in Roots() )
+		foreach( GameObject root in Host.Roots() )
 			Write( s, root.transform, 0 );
 		return s.ToString().TrimEnd();
 	}

@@ -30,8 +30,7 @@ public class LevelEndTests
 	[Fact]
 	public void E1_ALossKeepsTheBestStarsAndTheNextLevelLocked()
 	{
-		var p = Play.AtEnd( 2, "Dresses/pos1" );
-		p = Play.AtGame( 2, true, () => { LevelData.levels[2].Stars = 2; LevelData.levels[3].Unlocked = false; } );
+		var p = Play.AtGame( 2, true, () => { LevelData.levels[2].Stars = 2; LevelData.levels[3].Unlocked = false; } );
 		string said = p.Do( "tap Done" );
 		Assert.Contains( "[event] Lose Level 3", said );
 		Assert.Contains( "[audio] sound Lose", said );

@@ -30,7 +30,7 @@ public class ServicesTests
 	public void S2_NothingIsShownWhenAdFree()
 	{
 		var p = new Play( before: () => { PlayerPrefs.SetInt( "AdFree", 1 ); PlayerPrefs.Save(); } );
-		string said = p.Do( "wait 3.1", "tap Play" );
+		p.Do( "wait 3.1", "tap Play" );
 		Assert.DoesNotContain( "[ad]", string.Join( "\n", Host.output ) );
 		Assert.True( GameConstants.isAdFree );
 		Assert.False( Play.Active( "BuyNoAds" ) );
