@@ -1,6 +1,7 @@
 /*
  * Scene 4, the level end: the photo studio with the dressed girl, the win and lose mini screens and
- * backgrounds with their buttons, the panels LevelEnd names and the promo; and scene 6, the gallery.
+ * backgrounds with their buttons, one share screen for both, the panels LevelEnd names and the promo;
+ * and scene 6, the gallery.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,6 +40,7 @@ public static partial class Scenes
 		end.levelLoseMiniScreen = MiniScreen( "LoseMiniScreen", mini, end );
 		end.winBG = ResultPanel( "WinPanel", ui, end, true ).transform;
 		end.loseBG = ResultPanel( "LosePanel", ui, end, false ).transform;
+		Social( end, ui, out end.sharing, out end.social );
 		end.thingsToHide = new[] { ui.gameObject };
 
 		end.galleryImage = Obj( "GalleryImage", null, false );
@@ -86,8 +88,6 @@ public static partial class Scenes
 		Tap( "RateUs", more, end.RateUs );
 		Tap( "MoreGames", more, end.MoreGames );
 		Tap( "Achievements", more, end.ShowAchievements );
-		foreach( string share in new[] { "ShareFB", "ShareTwitter", "ShareEmail" } )
-			Tap( share, more, () => end.SendMessage( share ) );
 		if( win )
 		{
 			end.nextButton = next;

@@ -73,8 +73,7 @@ public static partial class Scenes
 		Tap( "Achievements", options, level.ShowAchievements );
 		Tap( "MoreGames", options, level.MoreGames );
 		Tap( "AlsoPlay", options, level.PromoteBtn );
-		foreach( string share in new[] { "ShareFB", "ShareTwitter", "ShareEmail" } )
-			Tap( share, options, () => selection.SendMessage( share ) );
+		Social( selection, options, out selection.sharing, out selection.social );
 		level.feedbackButtons[1] = Tap( "Feedback", options, () => level.ShowVipPanelFromOptions( true ) ).gameObject;
 		Tap( "Back", options, () => { level.OpenLevelSelect(); selection.SendMessage( "LevelSelect" ); } );
 
@@ -101,7 +100,7 @@ public static partial class Scenes
 		Label( "Message", stars, "You need 40 stars to play the next levels." );
 		Tap( "BuyAllLevels", stars, selection.BuyAllLevels );
 		Tap( "Replay", stars, () => { level.OpenLevelSelect(); selection.SendMessage( "ReplayLevels" ); } );
-		Tap( "Close", stars, () => { level.OpenLevelSelect(); selection.SendMessage( "LevelSelect" ); } );
+		Tap( "Close", stars, () => { level.ShowNotEnoughStars( false ); selection.SendMessage( "LevelSelect" ); } );
 
 		level.vipPanel = Obj( "FeedbackPanel", root, false );
 		level.vipText = Label( "Title", level.vipPanel.transform, "Tell us your email for news and prizes" );

@@ -54,6 +54,15 @@ public static partial class Scenes
 		return b;
 	}
 
+	/// <summary>The Share button and the share screen that it opens: three shares and a close.</summary>
+	static void Social( Component script, Transform parent, out GameObject sharing, out GameObject social )
+	{
+		sharing = Tap( "Share", parent, () => script.SendMessage( "OpenSocial" ) ).gameObject;
+		social = Obj( "Social", parent, false );
+		foreach( string share in new[] { "ShareFB", "ShareTwitter", "ShareEmail", "CloseSocial" } )
+			Tap( share, social.transform, () => script.SendMessage( share ) );
+	}
+
 	/// <summary>A store's price labels, from the given product on, each filled in by MyCurrencyValue.</summary>
 	static void Prices( Transform store, int first )
 	{

@@ -19,6 +19,7 @@ public class AdManager : MonoBehaviour
 		else
 		{
 			DestroyImmediate(this.gameObject);
+			return;
 		}
 
         if (PlayerPrefs.GetInt("AdFree") == 1)

@@ -73,9 +73,10 @@ public class AuthenticateButton : MonoBehaviour
 	public void RestorePurchase()
 	{
 		StringBuilder stringBuilder = new StringBuilder("Purchases : ");
+		if (IAP.androidPurchasedItems != null)
 		foreach (GooglePurchase androidPurchasedItem in IAP.androidPurchasedItems)
 		{
-			stringBuilder.Append(androidPurchasedItem.packageName);
+			stringBuilder.Append(androidPurchasedItem.productId);
 		}
 		EtceteraAndroid.showToast(stringBuilder.ToString(), false);
 	}
@@ -132,6 +133,7 @@ public class AuthenticateButton : MonoBehaviour
 
 	public void QueryProducts()
 	{
+		if (IAP.androidPurchasedItems != null)
 		foreach (GooglePurchase androidPurchasedItem in IAP.androidPurchasedItems)
 		{
 			EtceteraAndroid.showToast(androidPurchasedItem.ToString(), true);

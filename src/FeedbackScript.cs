@@ -83,7 +83,7 @@ public class FeedbackScript : MonoBehaviour {
 		form.AddField("email_id", emailid);
 		
 		WWW www = new WWW(uploadurl, form);
-		StartCoroutine(startupdating(www));
+		LevelSelectNew.level.StartCoroutine(startupdating(www));
 
 	}
 

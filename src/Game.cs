@@ -989,6 +989,11 @@ public class Game : MonoBehaviour {
 
                 SaveData.HintCount += 3;
 
+                hintNumText.text = SaveData.HintCount.ToString();
+
+                hintButtons[0].SetActive(true);
+                hintButtons[1].SetActive(true);
+
                 Application.OpenURL("market://details?id=com.ralnovan.myhsfb");
 
             }

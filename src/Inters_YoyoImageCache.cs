@@ -44,7 +44,7 @@ IEnumerator FetchData() {
 			var promo = result["ingame_promo"] as Dictionary<string, object>;
 			if(result != null){
 				int newFreq = GameConstants.INTERSTITIAL_FREQUENCY;
-     			if(result["interstitial_freq "] != null){
+     			if(result.ContainsKey("interstitial_freq ") && result["interstitial_freq "] != null){
      			  var isInt = int.TryParse(result["interstitial_freq "].ToString().Trim(), out newFreq);
 				    if(isInt){
 				   		EDebug.Log(newFreq.ToString());
@@ -81,7 +81,7 @@ IEnumerator OnLevelWasLoaded(int level){
 					var promo = result["ingame_promo"] as Dictionary<string, object>;
 					if(result != null){
 						int newFreq = GameConstants.INTERSTITIAL_FREQUENCY;
-						if(result["interstitial_freq "] != null){
+						if(result.ContainsKey("interstitial_freq ") && result["interstitial_freq "] != null){
 							var isInt = int.TryParse(result["interstitial_freq "].ToString().Trim(), out newFreq);
 							if(isInt){
 								EDebug.Log(newFreq.ToString());
@@ -93,9 +93,10 @@ IEnumerator OnLevelWasLoaded(int level){
 					
 					if(campaign == oldURL){
 						
-						yield return null;
+						yield break;
 					}
 					promoUrl = promo["click_url"].ToString();
+					bUrlLoad = false;
 					wwwUrl = new WWW(promo["image_url"].ToString());  
 					EDebug.Log(promo["image_url"].ToString());
 					yield return wwwUrl;  

@@ -12,8 +12,8 @@ public class LevelEnd : MonoBehaviour
 	public AudioClip winAudio;
 	public AudioClip loseAudio;
 	public AudioClip cameraSFX;
-	GameObject social;
-	GameObject sharing;
+	public GameObject social;
+	public GameObject sharing;
 	public GameObject galleryImage;
 	public RawImage screenshotImage;
 	bool showingImage;
@@ -322,6 +322,7 @@ public class LevelEnd : MonoBehaviour
 	public GameObject retryButton2;
 	public void Restart()
 	{
+		GameConstants.isReplay=true;
 		if(GameConstants.isReplay)
 		{
 			GameConstants.replayCount++;
@@ -410,6 +411,7 @@ public class LevelEnd : MonoBehaviour
 		
 		string finalPath="/storage/emulated/0/DCIM/MHSFB/"+System.DateTime.Now.ToString("yyyyMMddHHmmssfff")+".jpg";
 		
+		Directory.CreateDirectory(Path.GetDirectoryName(finalPath));
 		File.WriteAllBytes(finalPath,bytes);
 		
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -446,6 +448,7 @@ public class LevelEnd : MonoBehaviour
 			Object.Destroy(tex);
 			
 			string finalPath="/storage/emulated/0/DCIM/MHSFB/"+System.DateTime.Now.ToString("yyyyMMddHHmmssfff")+".jpg";
+			Directory.CreateDirectory(Path.GetDirectoryName(finalPath));
 			File.WriteAllBytes(finalPath,bytes);
 			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
@@ -640,7 +643,8 @@ public class LevelEnd : MonoBehaviour
 		
 		starCount.SetActive (true);
 		Invoke ("ShowYOYO", 2f);
-		AudioManager.PlayAudio (winAudio);
+		if (Game.stars > 0)
+			AudioManager.PlayAudio (winAudio);
 		if (Game.stars == 0) {
 			Text winText = GameObject.Find ("win Text").GetComponent<Text> ();
 			Text winText2 = GameObject.Find ("win Text 2").GetComponent<Text> ();

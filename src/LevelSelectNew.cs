@@ -290,7 +290,7 @@ public class LevelSelectNew : MonoBehaviour
         else
         {
             notEnoughStarsToPlay.SetActive(false);
-            levelSelectPanel.SetActive(false);
+            levelSelectPanel.SetActive(true);
 
             currentWindow = AllWindows.LEVEL_SELECT;
         }

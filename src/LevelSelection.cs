@@ -23,7 +23,7 @@ public class LevelSelection : MonoBehaviour
     private bool movingPages;
 
     private UnityEngine.UI.Button rArrow,lArrow;
-    private GameObject social,sharing;
+    public GameObject social,sharing;
 
     public static bool openLevelStore = false;
 

@@ -37,6 +37,7 @@ public class PositionPrinter : MonoBehaviour {
                         curText[i + 1] = transform.localPosition.x.ToString();
                         curText[i + 2] = transform.localPosition.y.ToString();
                         curText[i + 3] = transform.localPosition.z.ToString();
+                        File.WriteAllText("names.txt", string.Join(":", curText));
                     }
                 }
             }
@@ -58,7 +59,10 @@ public class PositionPrinter : MonoBehaviour {
         {
             using (StreamWriter sw = new StreamWriter("names.txt", false))
             {
-                sw.WriteLine(string.Empty);
+                sw.WriteLine(":" + mySpriteName + ":" +
+                    transform.localPosition.x + ":" +
+                    transform.localPosition.y + ":" +
+                    transform.localPosition.z + ":");
             }
         }
 	}

@@ -82,9 +82,9 @@ public class Preloader : MonoBehaviour
 				if(i != 1){
 					item.imgPath = child.ChildNodes[0].Attributes["value"].Value;
 					if(child.ChildNodes.Count >= 3){
-						item.position.x = float.Parse(child.ChildNodes[2].Attributes["x"].Value);
-						item.position.y = float.Parse(child.ChildNodes[2].Attributes["y"].Value);
-						item.position.z = float.Parse(child.ChildNodes[2].Attributes["z"].Value);
+						item.position.x = float.Parse(child.ChildNodes[2].Attributes["x"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						item.position.y = float.Parse(child.ChildNodes[2].Attributes["y"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						item.position.z = float.Parse(child.ChildNodes[2].Attributes["z"].Value, System.Globalization.CultureInfo.InvariantCulture);
 					}
 				}
 				if(child.ChildNodes.Count > 3){
@@ -93,9 +93,9 @@ public class Preloader : MonoBehaviour
 					for (int  j = 3; j < child.ChildNodes.Count; j++) {
 						ItemData tempItem = new ItemData();
 						tempItem.imgPath = child.ChildNodes[j].Attributes["path"].Value;
-						tempItem.position.x = float.Parse(child.ChildNodes[j].Attributes["x"].Value);
-						tempItem.position.y = float.Parse(child.ChildNodes[j].Attributes["y"].Value);
-						tempItem.position.z = float.Parse(child.ChildNodes[j].Attributes["z"].Value);
+						tempItem.position.x = float.Parse(child.ChildNodes[j].Attributes["x"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						tempItem.position.y = float.Parse(child.ChildNodes[j].Attributes["y"].Value, System.Globalization.CultureInfo.InvariantCulture);
+						tempItem.position.z = float.Parse(child.ChildNodes[j].Attributes["z"].Value, System.Globalization.CultureInfo.InvariantCulture);
 						item.subItems.Add(tempItem);
 					}
 				}

@@ -103,10 +103,10 @@ public class LevelEndTests
 		Assert.Equal( "Game", Application.loadedLevelName );
 		Assert.Equal( 2, Game.levelNum );
 		p.Do( "tap Play", "tap Done" );
-		Assert.Contains( "[event] Replay Level 3 {Source : End screen, Replay Count: 0}", p.Do( "send LevelEnd Restart" ) );
+		Assert.Contains( "[event] Replay Level 3 {Source : End screen, Replay Count: 1}", p.Do( "send LevelEnd Restart" ) );
 		Assert.Equal( 2, Game.levelNum );
 		p.Do( "tap Play", "tap Done" );
-		Assert.Contains( "[event] Replay Level 3 {Source: Dress up again, Replay count: 1}", p.Do( "send LevelEnd DressUpAgain" ) );
+		Assert.Contains( "[event] Replay Level 3 {Source: Dress up again, Replay count: 2}", p.Do( "send LevelEnd DressUpAgain" ) );
 		Assert.Equal( "Game", Application.loadedLevelName );
 		p.Do( "tap Play", "tap Done", "send LevelEnd GotoLevelSelection" );
 		Assert.Equal( "LevelSelection", Application.loadedLevelName );
@@ -169,6 +169,7 @@ public class LevelEndTests
 		Assert.Contains( "[browser] " + GameConstants.MORE_GAMES, p.Do( "tap MoreGames" ) );
 		Assert.Contains( "[sign-in] signed in", p.Do( "tap Achievements" ) );
 		Assert.Contains( "[achievements]", p.Do( "tap Achievements" ) );
+		Assert.Contains( "[event] Share", p.Do( "tap Share" ) );
 		Assert.Contains( "[mail] to:  subject: Time to make new BFFs!", p.Do( "tap ShareEmail" ) );
 		p.Do( "net off" );
 		Assert.Contains( "[alert] No Internet", p.Do( "tap RateUs" ) );

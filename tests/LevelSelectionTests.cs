@@ -30,8 +30,10 @@ public class IntroTests
 		Assert.Contains( "[toast] Purchases : ", p.Do( "tap Restore" ) );
 		p.Do( "tap Products" );
 		Assert.False( GameConstants.isAdFree );
-		IAP.androidPurchasedItems.Add( new GooglePurchase { productId = GameConstants.ALL_LEVELS, packageName = "pack" } );
-		Assert.Contains( "[toast] Purchases : pack", p.Do( "tap Restore" ) );
+		IAP.androidPurchasedItems = null;
+		Assert.Contains( "[log] Product list received", p.Do( "tap Products" ) );
+		IAP.androidPurchasedItems = new System.Collections.Generic.List<GooglePurchase> { new GooglePurchase { productId = GameConstants.ALL_LEVELS, packageName = "pack" } };
+		Assert.Contains( "[toast] Purchases : " + GameConstants.ALL_LEVELS, p.Do( "tap Restore" ) );
 		p.Do( "tap Products" );
 		Assert.True( SaveData.AllLevelsPack );
 		Assert.True( GameConstants.isAdFree );
@@ -96,6 +98,7 @@ public class LevelSelectionTests
 		Assert.True( Play.Active( "NotEnoughStars" ) );
 		Assert.False( Play.Active( "Levels" ) );
 		p.Do( "tap Close" );
+		Assert.True( Play.Active( "Levels" ) );
 		LevelData.levels[2].Unlocked = true;
 		p.Do( "tap Level3" );
 		Assert.Equal( "Game", Application.loadedLevelName );
@@ -135,6 +138,10 @@ public class LevelSelectionTests
 		Assert.Contains( "[event] Google sign in {Source: Options Screen}", p.Do( "tap OptionsPanel/SignIn" ) );
 		Assert.Contains( "[browser] " + GameConstants.MORE_GAMES, p.Do( "tap MoreGames" ) );
 		Assert.Contains( "[browser] http://crosspromo.example/also-play", p.Do( "tap AlsoPlay" ) );
+		p.Do( "tap Share" );
+		Assert.True( Play.Active( "Social" ) && !Play.Active( "Share" ) );
+		p.Do( "tap CloseSocial" );
+		Assert.True( Play.Active( "Share" ) && !Play.Active( "Social" ) );
 		p.Do( "tap OptionsPanel/Back" );
 		Assert.True( Play.Active( "Levels" ) && !Play.Active( "OptionsPanel" ) );
 		p.Do( "tap Store" );

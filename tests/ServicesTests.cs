@@ -24,6 +24,8 @@ public class ServicesTests
 		Assert.False( MoPubAndroid.bannerShown );
 		AdManager._instance.HideThinBanner();
 		Assert.Contains( "[ad] AdMob " + GameConstants.ADMOB_THIN_BANNER + " hidden", string.Join( "\n", Host.output ) );
+		Application.LoadLevel( "Preloader" );
+		Assert.DoesNotContain( "created", p.Do( "wait 0.1" ) );
 	}
 
 	[Fact]
@@ -106,6 +108,23 @@ public class ServicesTests
 			Assert.Contains( "[event] Promo Clicked {Properties: Spring Looks}", said );
 			Assert.Contains( "[browser] https://promo.example/spring", said );
 		}
+	}
+
+	[Fact]
+	public void S6_APromoWithoutAnInterstitialFrequencyIsKept()
+	{
+		string file = Path.Combine( System.AppContext.BaseDirectory, "campaign.json" ), kept = File.ReadAllText( file );
+		File.WriteAllText( file, kept.Replace( "\"interstitial_freq \": \"3\", ", "" ) );
+		try
+		{
+			using( var server = new TestServer() )
+			{
+				Play.AtStart( server: server.address );
+				Assert.Equal( "Spring Looks", Inters_YoyoImageCache.campaign );
+				Assert.True( Inters_YoyoImageCache.bUrlLoad );
+			}
+		}
+		finally { File.WriteAllText( file, kept ); }
 	}
 
 	[Fact]
@@ -193,10 +212,10 @@ public class ComponentTests
 		go.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>( "Art/Shoe" );
 		var printer = go.AddComponent<PositionPrinter>();
 		printer.Start();
-		Assert.Equal( "", File.ReadAllText( "names.txt" ).Trim() );
+		Assert.Equal( ":Art/Shoe:0:0:0:", File.ReadAllText( "names.txt" ).Trim() );
 		go.transform.localPosition = new Vector3( 1, 2, 3 );
 		printer.Start();
-		Assert.Contains( ":Art/Shoe:1:2:3:", File.ReadAllText( "names.txt" ) );
+		Assert.Equal( ":Art/Shoe:1:2:3:", File.ReadAllText( "names.txt" ).Trim() );
 		File.Delete( "names.txt" );
 	}
 

@@ -48,11 +48,9 @@ namespace UnityEngine
 		public static void AddScene( string name, Action build ) { scenes.Add( new KeyValuePair<string, Action>( name, build ) ); }
 		internal static int SceneIndex( string name ) { return scenes.FindIndex( s => s.Key == name ); }
 
-		/// <summary>Forgets every object, scene, pref and input: a new run of the game. The scripts run
-		/// under the invariant culture, as on the engine, whatever the device's language.</summary>
+		/// <summary>Forgets every object, scene, pref and input: a new run of the game.</summary>
 		public static void Reset()
 		{
-			System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 			foreach( GameObject go in objects.ToArray() )
 				Destroy( go );
 			coroutines.Clear();
