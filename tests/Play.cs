@@ -1,6 +1,7 @@
 /*
  * Starts the game as the player does, from scene 0, in a fresh data folder, with the game's static
- * state as a new run has it. The tests run one at a time, since the game keeps static state.
+ * state as a new run has it and the culture that the device language gives. The tests run one at a
+ * time, since the game keeps static state.
  */
 using System;
 using System.Collections.Generic;
@@ -27,6 +28,7 @@ public class Play
 	{
 		Environment.SetEnvironmentVariable( "GAME_DATA_PATH", dataPath );
 		Environment.SetEnvironmentVariable( "LANG", lang );
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo( lang.Split( '.' )[0].Replace( '_', '-' ) );
 		Environment.SetEnvironmentVariable( "GAME_SERVER", server ?? "127.0.0.1:9" );
 		Host.Reset();
 		foreach( var f in initial )

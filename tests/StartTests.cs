@@ -7,7 +7,7 @@ public class StartTests
 	[Fact]
 	public void S1_Start_ParsesDataSetsPricesCountsStarsAndOpensTheStartScreen()
 	{
-		var p = new Play( "fr_FR.UTF-8", before: () => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo( "fr-FR" ) );
+		var p = new Play( "fr_FR.UTF-8" );
 		p.Do( "wait 1" );
 		Assert.Equal( "Preloader", Application.loadedLevelName );
 		Assert.Equal( 1, PlayerPrefs.GetInt( "Language" ) );
