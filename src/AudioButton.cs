@@ -3,7 +3,6 @@
  * logs the new state to Flurry with the source "In Game". Start must run first, because
  * SetButtonState writes to myImage.
  */
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,7 +17,7 @@ public class AudioButton : MonoBehaviour
 	private void Start()
 	{
 		// The icon is the first child's Image, not an Image on the button itself.
-		myImage = base.transform.GetChild(0).GetComponent<Image>();
+		myImage = transform.GetChild(0).GetComponent<Image>();
 		SetButtonState();
 	}
 
@@ -34,14 +33,10 @@ public class AudioButton : MonoBehaviour
 		SetButtonState();
 		if (AudioManager.SoundState)
 		{
-			Dictionary<string, string> dictionary = new Dictionary<string, string>();
-			dictionary.Add("Source", "In Game");
 			FlurryHelper.LogEvent("Sound On", "Source", "In Game");
 		}
 		else
 		{
-			Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
-			dictionary2.Add("Source", "In Game");
 			FlurryHelper.LogEvent("Sound Off", "Source", "In Game");
 		}
 	}

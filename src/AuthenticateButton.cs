@@ -38,7 +38,7 @@ public class AuthenticateButton : MonoBehaviour
 
 	private void Start()
 	{
-		myImage = base.gameObject.GetComponent<Image>();
+		myImage = GetComponent<Image>();
 		if (GameServicesHelper.isAuthenticated())
 		{
 			myImage.sprite = signOutSprite;
@@ -95,14 +95,10 @@ public class AuthenticateButton : MonoBehaviour
 			// Screen".
 			if (Application.loadedLevel == 1)
 			{
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add("Source", "Start Screen");
 				FlurryHelper.LogEvent("Google sign in", "Source", "Start Screen");
 			}
 			else
 			{
-				Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
-				dictionary2.Add("Source", "Options Screen");
 				FlurryHelper.LogEvent("Google sign in", "Source", "Options Screen");
 			}
 			// The sprite is not changed here. It becomes signOutSprite only when the success event
@@ -138,14 +134,14 @@ public class AuthenticateButton : MonoBehaviour
 		{
 			EtceteraAndroid.showToast(androidPurchasedItem.ToString(), true);
 		}
-		string[] array = new string[2]
+		string[] skus = new string[2]
 		{
 			GameConstants.ALL_LEVELS,
 			GameConstants.REMOVE_ADS
 		};
 		// The callback runs after the store replies, so unlocks happen later, not during this
 		// call.
-		IAP.requestProductData(array, array, delegate(List<IAPProduct> productList)
+		IAP.requestProductData(skus, skus, delegate(List<IAPProduct> productList)
 		{
 			Debug.Log("Product list received");
 			productList.logObject();
