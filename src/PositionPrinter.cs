@@ -11,7 +11,7 @@ public class PositionPrinter : MonoBehaviour {
         
         if (GetComponent<SpriteRenderer>().sprite != null)
         {
-            mySpriteName = GetComponent<SpriteRenderer>().sprite.name.ToString();
+            mySpriteName = GetComponent<SpriteRenderer>().sprite.name;
             print(mySpriteName);
         }
         else
@@ -23,7 +23,6 @@ public class PositionPrinter : MonoBehaviour {
         if (File.Exists("names.txt"))
         {
             print("File exist");
-            string str0 = string.Empty;
             string str = File.ReadAllText("names.txt");
             curText = str.Split(':');
             for (int i = 0; i < curText.Length; i++)

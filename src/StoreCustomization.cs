@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using System.Collections.Generic;
-
 public class StoreCustomization : MonoBehaviour {
    public GameObject rateUsButton;
    public GameObject ratedUsButton;
@@ -33,7 +31,6 @@ public class StoreCustomization : MonoBehaviour {
 	* ***/
 	public void RateUs(){
 		if(Application.internetReachability != NetworkReachability.NotReachable){
-		Dictionary<string, string> properties = new Dictionary<string, string>();
 		FlurryHelper.LogEvent("Rate us - Free 3 Hint");
       if(!GameConstants.gameRated){
 		    if(useHintButton != null){
