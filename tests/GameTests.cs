@@ -5,7 +5,7 @@ using Xunit;
 public class TutorialTests
 {
 	[Fact]
-	public void T1_StepsDoneSkipAndEscape()
+	public void StepsDoneSkipAndEscape()
 	{
 		var p = Play.AtLevels();
 		p.Do( "tap Level1", "tap Next", "tap Next", "tap Next" );
@@ -26,7 +26,7 @@ public class TutorialTests
 public class GameTests
 {
 	[Fact]
-	public void G1_LevelSetUp()
+	public void LevelSetUp()
 	{
 		var p = Play.AtGame( 1, false );
 		Assert.Equal( "Backgrounds/bg2", Play.Find( "DescriptionPanel/Background" ).GetComponent<UnityEngine.UI.RawImage>().texture.name );
@@ -44,7 +44,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G2_LeavingTheDescriptionStartsTheLevelUnlessReplayed()
+	public void LeavingTheDescriptionStartsTheLevelUnlessReplayed()
 	{
 		var p = Play.AtGame( 2, false );
 		string said = p.Do( "tap Play" );
@@ -58,7 +58,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G3_DressingUpScoresByRankAndMovesTheBarAndTheGuide()
+	public void DressingUpScoresByRankAndMovesTheBarAndTheGuide()
 	{
 		var p = Play.AtGame( 0 );
 		Assert.Equal( "Art/GuideSad", Play.Image( "PlayScreen/Guide" ) );
@@ -84,7 +84,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G4_MakeUpPagesTabsAndShuffledButtons()
+	public void MakeUpPagesTabsAndShuffledButtons()
 	{
 		var p = Play.AtGame( 0 );
 		p.Do( "tap MakeUpButton" );
@@ -103,7 +103,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G5_TheFirstHintCostsOneLaterOnesAreFree()
+	public void TheFirstHintCostsOneLaterOnesAreFree()
 	{
 		var p = Play.AtGame( 0 );
 		string said = p.Do( "tap Hint" );
@@ -119,7 +119,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G5_HintButtonStatesAndNoHints()
+	public void HintButtonStatesAndNoHints()
 	{
 		var p = Play.AtGame( 0 );
 		p.Do( "send Hint HintSeen" );
@@ -133,7 +133,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G6_InGameStoreAndTheRatingHints()
+	public void InGameStoreAndTheRatingHints()
 	{
 		var p = Play.AtGame( 0 );
 		Assert.Contains( "[event] View get more hint {Level: 1}", p.Do( "tap OpenStore" ) );
@@ -149,7 +149,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G6_APaidHintPackIsAddedAndShown()
+	public void APaidHintPackIsAddedAndShown()
 	{
 		var p = Play.AtGame( 0, true, () => SaveData.HintCount = 0 );
 		GameServicesHelper.authenticate();
@@ -162,7 +162,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G7_PauseRestartLevelSelectRateUsAndDescription()
+	public void PauseRestartLevelSelectRateUsAndDescription()
 	{
 		var p = Play.AtGame( 0 );
 		Assert.Contains( GameConstants.Diva_on_Break, p.Do( "tap Pause" ) );
@@ -182,7 +182,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G7_EscapeWalksTheGameStates()
+	public void EscapeWalksTheGameStates()
 	{
 		var p = Play.AtGame( 0 );
 		p.Do( "key Escape" );
@@ -206,7 +206,7 @@ public class GameTests
 	[InlineData( new[] { "Dresses/pos2" }, 35, 1 )]
 	[InlineData( new[] { "Dresses/pos1", "PageButton2", "Accessories/pos2" }, 65, 2 )]
 	[InlineData( new[] { "Dresses/pos1", "PageButton2", "Accessories/pos1", "TabButton2", "Shoes/pos1", "PageButton3", "Bags/pos1", "TabButton2", "Necklaces/pos1", "Earrings/pos1" }, 100, 3 )]
-	public void G8_DoneGivesStarsFromTheLevelsMarks( string[] taps, int score, int stars )
+	public void DoneGivesStarsFromTheLevelsMarks( string[] taps, int score, int stars )
 	{
 		var p = Play.AtGame( 1 );
 		p.Do( taps.Select( t => "tap " + t ).ToArray() );
@@ -217,7 +217,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void G1_IdsACategoryLacksAreFilledAtRandomAndScoreAtTheTop()
+	public void IdsACategoryLacksAreFilledAtRandomAndScoreAtTheTop()
 	{
 		var p = Play.AtGame( 0, true, () => LevelData.levels[0].itemIds = new[] { "1", "2", "3", "4", "5", "r" } );
 		string last = Play.Find( "Dresses/pos6/Thumb" ).GetComponent<UnityEngine.UI.RawImage>().texture.name;

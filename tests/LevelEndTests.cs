@@ -8,7 +8,7 @@ public class LevelEndTests
 	static readonly string[] full = { "Dresses/pos1", "PageButton2", "Accessories/pos1", "TabButton2", "Shoes/pos1", "PageButton3", "Bags/pos1", "TabButton2", "Necklaces/pos1", "Earrings/pos1" };
 
 	[Fact]
-	public void E1_AWinShowsTheOutfitSavesTheStarsAndUnlocksTheNextLevel()
+	public void AWinShowsTheOutfitSavesTheStarsAndUnlocksTheNextLevel()
 	{
 		var p = Play.AtGame( 2 );
 		p.Do( "tap Dresses/pos1", "tap MakeUpButton", "tap Eyes2", "tap DressUpButton" );
@@ -28,7 +28,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void E1_ALossKeepsTheBestStarsAndTheNextLevelLocked()
+	public void ALossKeepsTheBestStarsAndTheNextLevelLocked()
 	{
 		var p = Play.AtGame( 2, true, () => { LevelData.levels[2].Stars = 2; LevelData.levels[3].Unlocked = false; } );
 		string said = p.Do( "tap Done" );
@@ -43,7 +43,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void E2_TakingThePictureShowsTheMiniScreen()
+	public void TakingThePictureShowsTheMiniScreen()
 	{
 		var p = Play.AtEnd( 1, full );
 		string said = p.Do( "tap TakeAPicture" );
@@ -54,7 +54,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void E3_AnInterstitialEveryFewGamesUnlessAdFree()
+	public void AnInterstitialEveryFewGamesUnlessAdFree()
 	{
 		var p = Play.AtEnd( 1 );
 		GameConstants.gamesPlayed = GameConstants.INTERSTITIAL_FREQUENCY - 1;
@@ -67,7 +67,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void E3_AchievementRules()
+	public void AchievementRules()
 	{
 		var p = Play.AtEnd( 0, full );
 		GameConstants.numberOfGamesWOUsingHint = GameConstants.numberOfGamesWORetrying = 2;
@@ -96,7 +96,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void E4_NextLevelRestartDressUpAgainAndLevelSelection()
+	public void NextLevelRestartDressUpAgainAndLevelSelection()
 	{
 		var p = Play.AtEnd( 1, "Dresses/pos1" );
 		p.Do( "send LevelEnd NextLevel" );
@@ -114,7 +114,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void E4_AfterLevel20FortyStarsAndAfterLevel50TheList()
+	public void AfterLevel20FortyStarsAndAfterLevel50TheList()
 	{
 		var p = Play.AtEnd( 19, "Dresses/pos1" );
 		p.Do( "send LevelEnd NextLevel" );
@@ -135,7 +135,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void E5_TheScreenshotIsSavedToTheGalleryAndShownFromTheAlbum()
+	public void TheScreenshotIsSavedToTheGalleryAndShownFromTheAlbum()
 	{
 		var p = Play.AtEnd( 1, full );
 		p.Do( "send LevelEnd ShowEndScreen", "wait 6.1" );
@@ -161,7 +161,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void E6_RateMoreGamesAchievementsAndShares()
+	public void RateMoreGamesAchievementsAndShares()
 	{
 		var p = Play.AtEnd( 1, full );
 		p.Do( "send LevelEnd ShowEndScreen", "wait 6.1" );
@@ -177,7 +177,7 @@ public class LevelEndTests
 	}
 
 	[Fact]
-	public void X1_TheGalleryOpensTheAlbumAndEscapeGoesBack()
+	public void TheGalleryOpensTheAlbumAndEscapeGoesBack()
 	{
 		var p = Play.AtEnd( 1 );
 		p.Do( "send LevelEnd ShowEndScreen", "wait 6.1" );

@@ -5,7 +5,7 @@ using Xunit;
 public class IntroTests
 {
 	[Fact]
-	public void I2_SignInPostsTheContestFormOnceAndSignOutTurnsTheSpriteBack()
+	public void SignInPostsTheContestFormOnceAndSignOutTurnsTheSpriteBack()
 	{
 		using( var server = new TestServer() )
 		{
@@ -24,7 +24,7 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void I3_OwnedPurchasesAreToastedAndOnlyAListedOwnedProductUnlocks()
+	public void OwnedPurchasesAreToastedAndOnlyAListedOwnedProductUnlocks()
 	{
 		var p = Play.AtStart();
 		Assert.Contains( "[toast] Purchases : ", p.Do( "tap Restore" ) );
@@ -44,7 +44,7 @@ public class IntroTests
 public class LevelSelectionTests
 {
 	[Fact]
-	public void L1_TheListShowsNamesLocksStarsTotalAndTheLastPlayedPage()
+	public void TheListShowsNamesLocksStarsTotalAndTheLastPlayedPage()
 	{
 		var first = new Play();
 		first.Do( "wait 1" );
@@ -65,7 +65,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L2_ArrowsDragsAndSwipesTurnThePages()
+	public void ArrowsDragsAndSwipesTurnThePages()
 	{
 		var p = Play.AtLevels();
 		Assert.False( Play.Enabled( "LeftArrow" ) );
@@ -86,7 +86,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L3_StartingALevel()
+	public void StartingALevel()
 	{
 		var p = Play.AtLevels();
 		p.Do( "tap Level2" );
@@ -109,7 +109,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L3_Level21OpensWithFortyStarsOrThePack()
+	public void Level21OpensWithFortyStarsOrThePack()
 	{
 		var p = Play.AtLevels();
 		LevelData.levels[20].Unlocked = true;
@@ -119,7 +119,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L4_OptionsRateUsOnceAndTheLinks()
+	public void OptionsRateUsOnceAndTheLinks()
 	{
 		var p = Play.AtLevels();
 		p.Do( "tap Options" );
@@ -149,7 +149,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L5_SwitchingLanguageReloadsAndRenamesTheLevels()
+	public void SwitchingLanguageReloadsAndRenamesTheLevels()
 	{
 		var p = Play.AtLevels();
 		p.Do( "tap Options", "tap Spanish" );
@@ -166,7 +166,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L6_TheStoreShowsPricesAndEveryPurchaseEndsUnpaid()
+	public void TheStoreShowsPricesAndEveryPurchaseEndsUnpaid()
 	{
 		var p = Play.AtLevels();
 		Assert.Contains( "[event] view get more hints {Source: Level select screen}", p.Do( "tap Store" ) );
@@ -187,7 +187,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L6_APaidPurchaseGrantsIt()
+	public void APaidPurchaseGrantsIt()
 	{
 		var p = Play.AtLevels();
 		GameServicesHelper.authenticate();
@@ -201,7 +201,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L7_FeedbackChecksTheAddressAndPostsIt()
+	public void FeedbackChecksTheAddressAndPostsIt()
 	{
 		using( var server = new TestServer() )
 		{
@@ -225,7 +225,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L7_LaterClosesTheFeedbackOpenedFromOptions()
+	public void LaterClosesTheFeedbackOpenedFromOptions()
 	{
 		var p = Play.AtLevels();
 		Assert.Contains( "{Source: Options Screen}", p.Do( "tap Options", "tap OptionsPanel/Feedback" ) );
@@ -234,7 +234,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L8_EscapeClosesEachPanelThenOpensTheStartScreen()
+	public void EscapeClosesEachPanelThenOpensTheStartScreen()
 	{
 		var p = Play.AtLevels();
 		foreach( string open in new[] { "Options", "Store", "Levels/Feedback" } )
@@ -251,7 +251,7 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
-	public void L9_LevelSelectionHandlers()
+	public void LevelSelectionHandlers()
 	{
 		var p = Play.AtLevels();
 		Assert.Contains( "[event] View Get More Hint", p.Do( "send LevelSelection MoreHints" ) );

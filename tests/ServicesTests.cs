@@ -6,7 +6,7 @@ using Xunit;
 public class ServicesTests
 {
 	[Fact]
-	public void S2_AdsAreMadeHiddenShownAndHiddenAgain()
+	public void AdsAreMadeHiddenShownAndHiddenAgain()
 	{
 		var p = new Play();
 		string said = string.Join( "\n", Host.output );
@@ -29,7 +29,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void S2_NothingIsShownWhenAdFree()
+	public void NothingIsShownWhenAdFree()
 	{
 		var p = new Play( before: () => { PlayerPrefs.SetInt( "AdFree", 1 ); PlayerPrefs.Save(); } );
 		p.Do( "wait 3.1", "tap Play" );
@@ -39,7 +39,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void S3_OneSessionAndEventsWithParameters()
+	public void OneSessionAndEventsWithParameters()
 	{
 		var p = new Play();
 		p.Do( "wait 3.1" );
@@ -56,7 +56,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void S4_SoundSwitchesMuteAndUnmute()
+	public void SoundSwitchesMuteAndUnmute()
 	{
 		var p = Play.AtStart();
 		Assert.Contains( "[event] Sound OFF", p.Do( "tap Sound" ) );
@@ -75,7 +75,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void S5_RemindersAreCancelledAtStartAndOneIsScheduledOnQuit()
+	public void RemindersAreCancelledAtStartAndOneIsScheduledOnQuit()
 	{
 		var p = Play.AtStart();
 		Assert.Empty( EtceteraAndroid.notifications );
@@ -86,7 +86,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void S6_ThePromoIsFetchedShownAndOpened()
+	public void ThePromoIsFetchedShownAndOpened()
 	{
 		using( var server = new TestServer() )
 		{
@@ -111,7 +111,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void S6_APromoWithoutAnInterstitialFrequencyIsKept()
+	public void APromoWithoutAnInterstitialFrequencyIsKept()
 	{
 		string file = Path.Combine( System.AppContext.BaseDirectory, "campaign.json" ), kept = File.ReadAllText( file );
 		File.WriteAllText( file, kept.Replace( "\"interstitial_freq \": \"3\", ", "" ) );
@@ -128,7 +128,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void S6_AFailedFetchIsLoggedAndHidesThePromo()
+	public void AFailedFetchIsLoggedAndHidesThePromo()
 	{
 		var p = Play.AtStart();
 		Assert.Contains( "[log] Connection refused", string.Join( "\n", Host.output ) );
@@ -138,7 +138,7 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void S7_AdmobBannersAndInterstitials()
+	public void AdmobBannersAndInterstitials()
 	{
 		new Play();
 		var admob = new GameObject( "Admob" ).AddComponent<Admob>();
@@ -159,7 +159,7 @@ public class ServicesTests
 public class ComponentTests
 {
 	[Fact]
-	public void C1_AspectTweenPulseRandomSortingAndParticles()
+	public void AspectTweenPulseRandomSortingAndParticles()
 	{
 		var p = new Play();
 		Screen.width = 1024; Screen.height = 768;
@@ -204,7 +204,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void C1_PositionPrinterWritesThenUpdatesNames()
+	public void PositionPrinterWritesThenUpdatesNames()
 	{
 		new Play();
 		File.Delete( "names.txt" );
@@ -220,7 +220,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void C1_HelloGuideGestureShareBridgeAndLoader()
+	public void HelloGuideGestureShareBridgeAndLoader()
 	{
 		var p = new Play();
 		new GameObject( "Hello" ).AddComponent<NewBehaviourScript>();

@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void S1_Start_ParsesDataSetsPricesCountsStarsAndOpensTheStartScreen()
+	public void StartParsesDataSetsPricesCountsStarsAndOpensTheStartScreen()
 	{
 		var p = new Play( "fr_FR.UTF-8" );
 		p.Do( "wait 1" );
@@ -24,7 +24,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void S1_AnyOtherLanguageIsEnglish()
+	public void AnyOtherLanguageIsEnglish()
 	{
 		var p = new Play( "ja_JP.UTF-8" );
 		p.Do( "wait 1" );
@@ -33,7 +33,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void I1_PlayOpensTheLevelSelection()
+	public void PlayOpensTheLevelSelection()
 	{
 		var p = Play.AtStart();
 		p.Do( "tap Play" );
