@@ -495,8 +495,6 @@ public class Game : MonoBehaviour {
         if (pState == cState && pState == GameState.DESCRIPTION && s == GameState.GAME)
         {
 
-            Dictionary<string, string> properties = new Dictionary<string, string>();
-
             if (isReplay)
             {
 
@@ -634,10 +632,6 @@ public class Game : MonoBehaviour {
         ChangeState(GameState.DESCRIPTION);
 
         descriptionPanel.SetActive(true);
-
-        Dictionary<string, string> properties = new Dictionary<string, string>();
-
-        properties.Add("Level", (levelNum + 1).ToString());
 
         FlurryHelper.LogEvent("Reminder", "Level", (levelNum + 1).ToString());
    
@@ -794,10 +788,6 @@ public class Game : MonoBehaviour {
             
             GameServicesHelper.UnlockAchievement(GameConstants.Idea_Searcher);
 
-            Dictionary<string, string> properties = new Dictionary<string, string>();
-
-            properties.Add("Level", (levelNum + 1).ToString());
-
             FlurryHelper.LogEvent("Use Hint", "Level", (levelNum + 1).ToString());
 
             SaveData.HintCount--;
@@ -814,10 +804,6 @@ public class Game : MonoBehaviour {
 
         else
         {
-
-            Dictionary<string, string> properties = new Dictionary<string, string>();
-
-            properties.Add("Level", (levelNum + 1).ToString());
 
             FlurryHelper.LogEvent("View Used Hint", "Level", (levelNum + 1).ToString());
 
@@ -859,10 +845,6 @@ public class Game : MonoBehaviour {
 
     public void SwitchToMakeup()
     {
-
-        Dictionary<string, string> properties = new Dictionary<string, string>();
-
-        properties.Add("Level", (levelNum + 1).ToString());
 
         FlurryHelper.LogEvent("Use makeup", "Level", (levelNum + 1).ToString());
 
@@ -944,10 +926,6 @@ public class Game : MonoBehaviour {
         if (show)
         {
 
-            Dictionary<string, string> properties = new Dictionary<string, string>();
-
-            properties.Add("Level", (levelNum + 1).ToString());
-
             FlurryHelper.LogEvent("View get more hint", "Level", (levelNum + 1).ToString());
 
 
@@ -969,10 +947,6 @@ public class Game : MonoBehaviour {
 
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-
-            Dictionary<string, string> properties = new Dictionary<string, string>();
-
-            properties.Add("Tapped in", "Options Menu");
 
             FlurryHelper.LogEvent("Rate Us", "Tapped in", "Options Menu");
 
@@ -1052,11 +1026,6 @@ public class Game : MonoBehaviour {
             GameConstants.replayCount++;
 
         }
-
-        Dictionary<string, string> properties = new Dictionary<string, string>();
-
-        properties.Add("Properties", "Pause menu");
-        properties.Add("Replay count", GameConstants.replayCount.ToString());
 
         FlurryHelper.LogEvent("Replay Level " + (levelNum + 1), "Source", "Pause menu", "Replay count", GameConstants.replayCount.ToString());
 

@@ -141,8 +141,6 @@ public class LevelEnd : MonoBehaviour
 			{
 				starsParent.GetChild(4).gameObject.SetActive(true);
 			}
-			Dictionary<string,string> eventParams=new Dictionary<string, string>();
-			eventParams.Add("Stars",Game.stars.ToString());
 			FlurryHelper.LogEvent ("Win Level "+(Game.levelNum+1),"Stars",Game.stars.ToString());
 		}	
 		else
@@ -273,8 +271,6 @@ public class LevelEnd : MonoBehaviour
 		}
 		
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
-			Dictionary<string,string> eventParams=new Dictionary<string, string>();
-			eventParams.Add("Source","End Screen");
 			FlurryHelper.LogEvent ("Rate Us","Source","End Screen");
 			Application.OpenURL (GameConstants.RATE_US);
 		} else {
@@ -484,8 +480,6 @@ public class LevelEnd : MonoBehaviour
 			}
 			AdManager.ShowBanner ();
 		}));
-		Dictionary<string,string> eventParams=new Dictionary<string, string>();
-		eventParams.Add("Level",(Game.levelNum+1).ToString());
 		FlurryHelper.LogEvent("Take a pic","Level",(Game.levelNum + 1).ToString());
 	}
 	// Go to Screenshot Album
@@ -603,8 +597,6 @@ public class LevelEnd : MonoBehaviour
 		starCount.SetActive (false);
 		levelWinMiniScreen.SetActive (false);
 		levelLoseMiniScreen.SetActive (false);
-		Dictionary<string,string> eventParams=new Dictionary<string, string>();
-		eventParams.Add("Level",(Game.levelNum+1).ToString());
 		FlurryHelper.LogEvent("Show Results","Level",(Game.levelNum + 1).ToString());
 
 		if (Game.stars <= 0&&Game.takenHint) {
@@ -685,8 +677,6 @@ public class LevelEnd : MonoBehaviour
 			EtceteraAndroid.showAlert("No Internet","You are not connected to internet.","OK");
 			return;
 		}
-		Dictionary<string,string> eventParams=new Dictionary<string, string>();
-		eventParams.Add("Source","End Screen");
 		FlurryHelper.LogEvent ("Achievements","Source","End Screen");
 		if (GameServicesHelper.isAuthenticated ()) {			
 			GameServicesHelper.ShowAchievements ();		
@@ -721,9 +711,6 @@ public class LevelEnd : MonoBehaviour
 			GameConstants.replayCount++;
 		}
 		// Log Flurry Analytics
-		Dictionary<string,string> eventParams=new Dictionary<string, string>();
-		eventParams.Add("Properties","Dress up again");
-		eventParams.Add("Replay count",GameConstants.replayCount.ToString());
 		FlurryHelper.LogEvent ("Replay Level "+(Game.levelNum+1), "Source","Dress up again","Replay count",GameConstants.replayCount.ToString());
 		AdManager.HideBanner ();
 		Game.isReplay = true;

@@ -257,10 +257,6 @@ public class LevelSelectNew : MonoBehaviour
 
     public void OpenStore()
     {
-        Dictionary<string, string> flurryEventParams = new Dictionary<string, string>();
-
-        flurryEventParams.Add("Source", "Level select screen");
-
         FlurryHelper.LogEvent("view get more hints", "Source", "Level select screen");
 
         starsCount.SetActive(false);
@@ -352,10 +348,6 @@ public class LevelSelectNew : MonoBehaviour
     {
         if (show)
         {
-            Dictionary<string, string> flurryEventParams = new Dictionary<string, string>();
-
-            flurryEventParams.Add("Source", "Level selection");
-
             FlurryHelper.LogEvent("Open Feedback", "Source", "Level selection");
             vipPanel.SetActive(true);
             currentWindow = AllWindows.VIPPANEL;
@@ -368,10 +360,6 @@ public class LevelSelectNew : MonoBehaviour
     {
         if (show)
         {
-            Dictionary<string, string> flurryEventParams = new Dictionary<string, string>();
-
-            flurryEventParams.Add("Source", "Options Screen");
-
             FlurryHelper.LogEvent("Open Feedback", "Source", "Options Screen");
 
             vipPanel.SetActive(true);
@@ -389,10 +377,6 @@ public class LevelSelectNew : MonoBehaviour
 
             if (check != 1)
             {
-                Dictionary<string, string> flurryEventParams = new Dictionary<string, string>();
-
-                flurryEventParams.Add("Source", "Options Menu");
-
                 FlurryHelper.LogEvent("Rate Us", "Source", "Options Menu");
                 GameConstants.gameRated = true;
                 PlayerPrefs.SetInt("rated", 1);
@@ -416,10 +400,6 @@ public class LevelSelectNew : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            Dictionary<string, string> flurryEventParams = new Dictionary<string, string>();
-
-            flurryEventParams.Add("Source", "Options Menu");
-
             FlurryHelper.LogEvent("Rate Us", "Source", "Options Menu");
             Application.OpenURL(GameConstants.RATE_US);
         }
@@ -430,10 +410,6 @@ public class LevelSelectNew : MonoBehaviour
     }
     public void ShowAchievements()
     {
-
-        Dictionary<string, string> flurryEventParams = new Dictionary<string, string>();
-
-        flurryEventParams.Add("Source", "Options Menu");
 
         FlurryHelper.LogEvent("Achievements", "Source", "Options Menu");
 

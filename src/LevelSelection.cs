@@ -434,7 +434,6 @@ public class LevelSelection : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            Dictionary<string, string> parameters = new Dictionary<string, string>();
             FlurryHelper.LogEvent("Rate us - Free 3 Hint");
 
             if (!GameConstants.gameRated)
